@@ -1,11 +1,7 @@
 using System;
-using System.Windows.Forms;
 
 namespace PrileFen
 {
-    public enum enuTimers { Emeq, Ret, TxRetry};
-    public enum enuDataLinkStates { Idle, ReceivedENQ, ReceivedSOH, ReceivedSTX, ReceivedEOT_A, ReceivedEOT_C };
-
     /// <summary>
     /// Carries a block of received characters to event handlers.
     /// </summary>

@@ -1,0 +1,18 @@
+#!/usr/bin/env bash
+# Installs what is missing, builds PrileFen, Jalbevel and the tests, and runs both test sets.
+set -euo pipefail
+cd "$(dirname "$0")"
+
+need=()
+command -v mono >/dev/null || need+=(mono-devel)
+command -v xvfb-run >/dev/null || need+=(xvfb)
+command -v xauth >/dev/null || need+=(xauth)
+command -v gcc >/dev/null || need+=(gcc)
+if [ ${#need[@]} -gt 0 ]; then
+    apt-get update -qq
+    DEBIAN_FRONTEND=noninteractive apt-get install -y -qq "${need[@]}"
+fi
+
+gcc -shared -fPIC -O2 -o tests/Protocol.Tests/modemlines.so tests/Protocol.Tests/modemlines.c -ldl
+dotnet build -v q -nologo tests/Protocol.Tests
+LD_PRELOAD="$PWD/tests/Protocol.Tests/modemlines.so" dotnet test tests/Protocol.Tests --no-build -nologo
