@@ -15,4 +15,9 @@ fi
 
 gcc -shared -fPIC -O2 -o tests/Protocol.Tests/modemlines.so tests/Protocol.Tests/modemlines.c -ldl
 dotnet build -v q -nologo tests/Protocol.Tests
+dotnet build -v q -nologo tests/Ui.Tests
 LD_PRELOAD="$PWD/tests/Protocol.Tests/modemlines.so" dotnet test tests/Protocol.Tests --no-build -nologo
+
+packages=$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')
+xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
+    tests/Ui.Tests/bin/Debug/net48/Ui.Tests.dll -parallel none

@@ -5,6 +5,7 @@ using System.Threading;
 using System.Windows.Forms;
 using System.Data;
 using System.IO.Ports;
+using System.Text;
 
 using PrileFen;
 using EtiRegRW;
@@ -263,6 +264,355 @@ namespace Jalbevel
         private System.Windows.Forms.Timer tmrStartBoot;
         private EtiRegRW.EtiRegRW etiRegRW1;
 
+        private StringBuilder _strDexSession = new StringBuilder();
+        private string _dexcmd = "";
+
+        public Form1()
+        {
+            InitializeComponent();
+            MyGp = new clsGp();
+            try
+            {
+                MyData = new clsData();
+                MyData.ErrEv += new EventHandler<clsDataEvArgs>(MyData_ErrEv);
+                MyData.FillProdInfo();
+                for (int i = 1; i <= 4; i++)
+                {
+                    MyData.FillBlockInfo(i);
+                }
+                MyData.FillBlockDowInfo();
+                MyData.FillVVInfo();
+                MyData.FillMtrCouple();
+                c1TDBGProdInfo.DataSource = MyData.GetProdInfo();
+                c1TDBGValueVend.DataSource = MyData.GetVVData();
+                c1tdbgMtrCoupling.DataSource = MyData.GetMtrCoupling();
+                FormatProdInfoGrid();
+                AddHints();
+                MyDexSeg = new DexSegment("", 0);
+                cboModel.SelectedIndex = 0;
+                // Binds period 1's table to c1TDBGBlockInfo and formats it.
+                rbBP1.Checked = true;
+                ShowPanel(panInfo);
+            }
+            catch (SystemException e)
+            {
+                MyGp.ShowEx("Form1", e.Message);
+            }
+        }
+
+        void MyData_ErrEv(object sender, clsDataEvArgs e)
+        {
+            MyGp.ShowEx("clsData", e.ExErr.Message);
+        }
+
+        /// <summary>
+        /// Panel 0 is sbPanel1, any other sbPanel2.
+        /// </summary>
+        void UdPanel(int iPanel, string sText)
+        {
+            if (0 == iPanel)
+            {
+                sbPanel1.Text = sText;
+            }
+            else
+            {
+                sbPanel2.Text = sText;
+            }
+        }
+
+        void RestartDexTo()
+        {
+            tmrDexTo.Stop();
+            tmrDexTo.Start();
+        }
+
+        /// <summary>
+        /// BootControl's events come on its worker thread and are shown on the form's.
+        /// </summary>
+        public void OnNotification(IEventPublisher publisher, PublisherListenerEventArgs args)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new CrossThreadEventHandler(BootEv), publisher, args);
+            }
+            else
+            {
+                BootEv(publisher, args);
+            }
+        }
+
+        void BootEv(object sender, PublisherListenerEventArgs args)
+        {
+            PublisherListenerPublicEvents.OnBootControlEventTypes ev = (PublisherListenerPublicEvents.OnBootControlEventTypes)args.EventID;
+            UdPanel(1, String.Format("{0} {1}", ev, args.EventFormattedData ?? args.EventIntData.ToString()));
+            switch (ev)
+            {
+                case PublisherListenerPublicEvents.OnBootControlEventTypes.NoPortAvailable:
+                case PublisherListenerPublicEvents.OnBootControlEventTypes.FileException:
+                case PublisherListenerPublicEvents.OnBootControlEventTypes.ProgramDonePass:
+                case PublisherListenerPublicEvents.OnBootControlEventTypes.ProgramDoneFail:
+                    UdPanel(0, String.Format("Firmware Update: {0}", ev));
+                    KillBootControl();
+                    AssignUI(true);
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// dex1 reports on the transport's threads; DexSpRxEv runs on the form's.
+        /// </summary>
+        void dex1_DexEv(object sender, DexEvArgs e)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new DexEvCallBack(DexUiEv), e);
+            }
+            else
+            {
+                DexUiEv(e);
+            }
+        }
+
+        /// <summary>
+        /// At the end of a session the toolbar comes back; a finished read goes into MyDexSeg.
+        /// </summary>
+        void DexUiEv(DexEvArgs e)
+        {
+            DexSpRxEv(e);
+            if (DexEvEnum.SESSION_COMPLETE == e.DexEv || DexEvEnum.DEX_ABORT == e.DexEv)
+            {
+                tmrDexTo.Stop();
+                _blDexActive = false;
+                AssignUI(true);
+                if (_blDexDone)
+                {
+                    MyDexSeg.Clear();
+                    MyDexSeg.Import(_strDexSession);
+                    ShowPanel(panDexData);
+                    HighLightBtn(c1CmdData);
+                }
+            }
+        }
+
+        private void tsbtnReadAudit_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                _dexcmd = "R";
+                _strDexSession = new StringBuilder();
+                _blDexActive = true;
+                _blDexDone = false;
+                _blDexAborted = false;
+                _blDexCommTo = false;
+                dex1.Port = "COM" + nudCommPort.Value.ToString();
+                AssignUI(false);
+                UdPanel(0, "Reading Audit");
+                UdPanel(1, "");
+                if (dex1.Start(_dexcmd))
+                {
+                    RestartDexTo();
+                }
+                else
+                {
+                    _blDexActive = false;
+                    UdPanel(0, String.Format("Can't open {0}", dex1.Port));
+                    AssignUI(true);
+                }
+            }
+            catch (SystemException ex)
+            {
+                MyGp.ShowEx("tsbtnReadAudit_Click", ex.Message);
+            }
+        }
+
+        private void tmrDexTo_Tick(object sender, EventArgs e)
+        {
+            tmrDexTo.Stop();
+            _blDexCommTo = true;
+            UdPanel(0, "Dex Time Out");
+            dex1.Abort();
+        }
+
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (DialogResult.OK == openFileDialog1.ShowDialog(this))
+                {
+                    using (System.IO.FileStream fs = System.IO.File.OpenRead(openFileDialog1.FileName))
+                    {
+                        MyDexSeg.Clear();
+                        MyDexSeg.Import(fs);
+                    }
+                    tbDexData.Text = System.IO.File.ReadAllText(openFileDialog1.FileName);
+                    ShowPanel(panDexData);
+                    HighLightBtn(c1CmdData);
+                }
+            }
+            catch (SystemException ex)
+            {
+                MyGp.ShowEx("openToolStripMenuItem_Click", ex.Message);
+            }
+        }
+
+        private void saveToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (DialogResult.OK == saveFileDialog1.ShowDialog(this))
+                {
+                    using (System.IO.FileStream fs = System.IO.File.Create(saveFileDialog1.FileName))
+                    {
+                        MyDexSeg.Export(fs);
+                    }
+                }
+            }
+            catch (SystemException ex)
+            {
+                MyGp.ShowEx("saveToolStripMenuItem_Click", ex.Message);
+            }
+        }
+
+        private void tsbtnFWUpdate_Click(object sender, EventArgs e)
+        {
+            if (DialogResult.OK == openFileDialog1.ShowDialog(this))
+            {
+                AssignUI(false);
+                UdPanel(0, "Firmware Update");
+                StartBoot();
+            }
+        }
+
+        private void tmrStartBoot_Tick(object sender, EventArgs e)
+        {
+            try
+            {
+                tmrStartBoot.Stop();
+                KillBootControl();
+                MyBc = new BootControl();
+                MyBc.RegisterListener(this);
+                MyBc.StartProgramming("COM" + nudCommPort.Value.ToString(), openFileDialog1.FileName);
+            }
+            catch (SystemException ex)
+            {
+                MyGp.ShowEx("tmrStartBoot_Tick", ex.Message);
+            }
+        }
+
+        private void Exit_Click(object sender, EventArgs e)
+        {
+            CloseForm();
+        }
+
+        /// <summary>
+        /// Each outbar command shows its panel; the four logs share panLog.
+        /// </summary>
+        private void c1Cmd_Click(object sender, EventArgs e)
+        {
+            try
+            {
+                if (sender == c1CmdInfo) ShowPanel(panInfo);
+                else if (sender == c1CmdMachine) ShowPanel(panMachine);
+                else if (sender == c1CmdEnergyPeltevan) ShowPanel(panEnergy);
+                else if (sender == c1CmdBlocking) ShowPanel(panBlocking);
+                else if (sender == c1CmdValueVend) ShowPanel(panValueVend);
+                else if (sender == c1MotorCoupling) ShowPanel(panMtrCoupling);
+                else if (sender == c1CmdData) ShowPanel(panDexData);
+                else
+                {
+                    if (sender == c1CmdPower) c1TdbgLog.DataSource = MyData.GetPwrLog();
+                    else if (sender == c1CmdDoor) c1TdbgLog.DataSource = MyData.GetDoorLog();
+                    else if (sender == c1CmdTemperature) c1TdbgLog.DataSource = MyData.GetTempLog();
+                    else c1TdbgLog.DataSource = MyData.GetCoolLog();
+                    ShowPanel(panLog);
+                }
+                HighLightBtn((C1.Win.C1Command.C1Command)sender);
+            }
+            catch (SystemException ex)
+            {
+                MyGp.ShowEx("c1Cmd_Click", ex.Message);
+            }
+        }
+
+        private void cboModel_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ConfigTempInterface();
+        }
+
+        private void cboFrozenType_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            ConfigFFVTempRange();
+        }
+
+        CheckBox[] SbDays()
+        {
+            return new CheckBox[] { chkSbSun, chkSbMon, chkSbTue, chkSbWed, chkSbThur, chkSbFri, chkSbSat };
+        }
+
+        /// <summary>
+        /// The checked period's products go to c1TDBGBlockInfo and its day row to the controls.
+        /// </summary>
+        private void rbBP_CheckedChanged(object sender, EventArgs e)
+        {
+            RadioButton rb = (RadioButton)sender;
+            if (!rb.Checked)
+            {
+                return;
+            }
+            try
+            {
+                int iPeriod = Convert.ToInt32(rb.Text);
+                c1TDBGBlockInfo.DataSource = MyData.GetBlockProd(iPeriod);
+                FormatBlockGrid();
+                // Cleared while the controls are set, so that they don't write back.
+                drBlockDow = null;
+                DataRow dr = MyData.GetBlockDowRow(iPeriod - 1);
+                SbStart.Value = (DateTime)dr["Start"];
+                SbEnd.Value = (DateTime)dr["End"];
+                CheckBox[] chkDays = SbDays();
+                for (int i = 0; i < chkDays.Length; i++)
+                {
+                    chkDays[i].Checked = (bool)dr[(int)clsData.enuBlockDow.Sunday + i];
+                }
+                drBlockDow = dr;
+            }
+            catch (SystemException ex)
+            {
+                MyGp.ShowEx("rbBP_CheckedChanged", ex.Message);
+            }
+        }
+
+        private void BlockDow_Changed(object sender, EventArgs e)
+        {
+            if (null == drBlockDow)
+            {
+                return;
+            }
+            drBlockDow["Start"] = SbStart.Value;
+            drBlockDow["End"] = SbEnd.Value;
+            CheckBox[] chkDays = SbDays();
+            for (int i = 0; i < chkDays.Length; i++)
+            {
+                drBlockDow[(int)clsData.enuBlockDow.Sunday + i] = chkDays[i].Checked;
+            }
+        }
+
+        private void c1TDBGProdInfo_AfterColUpdate(object sender, C1.Win.C1TrueDBGrid.ColEventArgs e)
+        {
+            if ("MtrLink" == c1TDBGProdInfo.Columns[e.ColIndex].DataField)
+            {
+                ColorCodeMtrLink((string)c1TDBGProdInfo.Columns["MtrLink"].Value);
+            }
+        }
+
+        private void c1TDBGValueVend_DoubleClick(object sender, EventArgs e)
+        {
+            using (frmValueVend frm = new frmValueVend())
+            {
+                frm.ShowDialog(this);
+            }
+        }
+
         /// <summary>
         /// Handles DEX link events. Every event restarts the timeout first, so the timeout measures
         /// silence on the link rather than the length of the whole session.
@@ -273,30 +623,30 @@ namespace Jalbevel
 
             switch (e.DexEv)
             {
-                case DexEvEnum.DE_DELAY:
+                case DexEvEnum.DEX_DELAY:
                     UdPanel(1, String.Format("Dex Delay {0}", e.DexData));
                     break;
 
-                case DexEvEnum.DE_BCC_GOOD:
+                case DexEvEnum.HS1OK:
                     UdPanel(1, "HS1 OK");
                     break;
 
-                case DexEvEnum.DE_ACK:
+                case DexEvEnum.HS2OK:
                     UdPanel(1, "HS2 OK");
                     break;
 
-                case DexEvEnum.DE_RECV:
+                case DexEvEnum.RCV_BLOCK:
                     UdPanel(1, String.Format("Receive Block {0}", dex1.BlockCount));
                     // Received block data accumulates across the session. It is shown only when
-                    // DE_DONE arrives for an "R" command.
+                    // SESSION_COMPLETE arrives for an "R" command.
                     _strDexSession.Append(e.DexData);
                     break;
 
-                case DexEvEnum.DE_SENT:
+                case DexEvEnum.SENT_BLOCK:
                     UdPanel(1, String.Format("Sent Block {0}", dex1.BlockCount));
                     break;
 
-                case DexEvEnum.DE_DONE:
+                case DexEvEnum.SESSION_COMPLETE:
                     _blDexDone = true;
                     UdPanel(0, "Dex Complete");
                     UdPanel(1, "");
@@ -310,7 +660,7 @@ namespace Jalbevel
 
                 // An abort only records the state in a flag. The panels and the session text are
                 // left as they were.
-                case DexEvEnum.DE_ABORT:
+                case DexEvEnum.DEX_ABORT:
                     _blDexAborted = true;
                     break;
             }
