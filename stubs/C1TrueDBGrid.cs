@@ -213,10 +213,9 @@ namespace C1.Win.C1TrueDBGrid
                 if (m_Grid.CurrentCell != null) m_Bookmark = m_Grid.CurrentCell.RowIndex;
             };
             // A tick is a finished edit; other cells commit when the user leaves them.
-            m_Grid.CurrentCellDirtyStateChanged += delegate
+            m_Grid.CellContentClick += (s, e) =>
             {
-                if (m_Grid.IsCurrentCellDirty && m_Grid.CurrentCell is DataGridViewCheckBoxCell)
-                    m_Grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
+                if (m_Grid.Columns[e.ColumnIndex] is DataGridViewCheckBoxColumn) m_Grid.EndEdit();
             };
             m_Grid.CellBeginEdit += (s, e) =>
             {
@@ -299,7 +298,7 @@ namespace C1.Win.C1TrueDBGrid
         /// <summary>
         /// Commits a pending cell edit.
         /// </summary>
-        public void Update()
+        public new void Update()
         {
             m_Grid.EndEdit();
         }
