@@ -56,11 +56,9 @@ public class BootControlTests
         return listener;
     }
 
-    [Fact]
-    public void ProgramsAFileRecordByRecord()
+    /// <summary>Acknowledges each record, then the reboot.</summary>
+    static void AcknowledgeAll(Pty boot)
     {
-        using var boot = new Pty();
-        var listener = Start(boot, boot.SlavePath);
         foreach (string row in Rows)
         {
             Assert.Equal(row, boot.Read(row.Length));
@@ -68,6 +66,14 @@ public class BootControlTests
         }
         Assert.Equal(Record('R'), boot.Read(5));
         boot.Write(ACK);
+    }
+
+    [Fact]
+    public void ProgramsAFileRecordByRecord()
+    {
+        using var boot = new Pty();
+        var listener = Start(boot, boot.SlavePath);
+        AcknowledgeAll(boot);
 
         Assert.True(listener.Ended.Wait(5000));
         Assert.Equal(new[] { 601, 602, 604, 610, 607, 607, 607, 607, 605, 608 }, listener.Ids);
@@ -83,13 +89,7 @@ public class BootControlTests
         var listener = Start(boot, boot.SlavePath);
         Assert.Equal(Rows[0], boot.Read(Rows[0].Length));
         boot.Write(NAK);
-        foreach (string row in Rows)
-        {
-            Assert.Equal(row, boot.Read(row.Length));
-            boot.Write(ACK);
-        }
-        Assert.Equal(Record('R'), boot.Read(5));
-        boot.Write(ACK);
+        AcknowledgeAll(boot);
 
         Assert.True(listener.Ended.Wait(5000));
         Assert.Equal(608, listener.Ids.Last());
