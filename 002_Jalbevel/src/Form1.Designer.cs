@@ -126,7 +126,7 @@ namespace Jalbevel
             // 
             // toolStrip1
             // 
-            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.tsbtnReadAudit, this.tsbtnFWUpdate, this.toolStripLabel1, new System.Windows.Forms.ToolStripControlHost(this.nudCommPort) { AutoSize = false, Width = 50 }, this.tsbtnExit });
+            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { this.tsbtnReadAudit, this.tsbtnFWUpdate, this.toolStripLabel1, new System.Windows.Forms.ToolStripControlHost(this.nudCommPort), this.tsbtnExit });
             this.toolStrip1.Name = "toolStrip1";
             // 
             // tsbtnReadAudit
@@ -152,7 +152,7 @@ namespace Jalbevel
             this.nudCommPort.Minimum = 1;
             this.nudCommPort.Maximum = 99;
             this.nudCommPort.Value = 1;
-            this.nudCommPort.Size = new System.Drawing.Size(50, 20);
+            this.nudCommPort.MinimumSize = new System.Drawing.Size(50, 20);
             // 
             // tsbtnExit
             // 
