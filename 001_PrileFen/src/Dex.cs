@@ -106,7 +106,7 @@ namespace PrileFen
         string Hs1Block()
         {
             string sText = sCommId + m_sCmd + sRevLevel;
-            int iCrc = Crc16(sText + clsDexCommChar.sDLE_ETX[1]);
+            int iCrc = Crc16(sText + (char)clsDexCommChar.bEtx);
             return clsDexCommChar.sDLE_SOH + sText + clsDexCommChar.sDLE_ETX + (char)(iCrc & 0xFF) + (char)(iCrc >> 8);
         }
 
@@ -289,7 +289,7 @@ namespace PrileFen
 
                 case enuDexBlockState.SOH_STX:
                     m_sbBlock.Length = 0;
-                    m_RxState = (c == '\x01' || c == '\x02') ? enuDexBlockState.END_DLE : enuDexBlockState.BEG_DLE;
+                    m_RxState = (c == clsDexCommChar.bSoh || c == clsDexCommChar.bStx) ? enuDexBlockState.END_DLE : enuDexBlockState.BEG_DLE;
                     break;
 
                 case enuDexBlockState.END_DLE:
@@ -304,7 +304,7 @@ namespace PrileFen
                     break;
 
                 case enuDexBlockState.ETB_ETX:
-                    m_blLastBlock = (c == '\x03');
+                    m_blLastBlock = (c == clsDexCommChar.bEtx);
                     m_sbBlock.Append(c);
                     m_RxState = enuDexBlockState.CRC1;
                     break;
