@@ -1,5 +1,6 @@
 // Stand-in for ComponentOne's C1.Win.C1TrueDBGrid grid: a DataGridView that shows and edits the
-// DataTable it is given. Captions and visibility take effect; the other settings are only kept.
+// DataTable it is given. Captions, visibility and translated value items take effect; the other
+// settings are only kept.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -222,6 +223,15 @@ namespace C1.Win.C1TrueDBGrid
                 m_OldValue = Row(e.RowIndex)[m_Grid.Columns[e.ColumnIndex].DataPropertyName];
                 m_blEditing = true;
             };
+            // Translated value items show each stored value as its display text.
+            m_Grid.CellFormatting += (s, e) =>
+            {
+                ValueItems items = TranslatedItems(e.ColumnIndex);
+                ValueItem item = items == null ? null : items.Values.Find(v => Equals(v.Value, e.Value));
+                if (item == null) return;
+                e.Value = item.DisplayValue;
+                e.FormattingApplied = true;
+            };
             m_Grid.CellValueChanged += Grid_CellValueChanged;
             m_Grid.DoubleClick += (s, e) => OnDoubleClick(e);
             Controls.Add(m_Grid);
@@ -276,7 +286,8 @@ namespace C1.Win.C1TrueDBGrid
             {
                 m_Bookmark = value;
                 DataGridViewCell cell = m_Grid.CurrentCell;
-                if (cell != null && value >= 0 && value < m_Grid.RowCount && cell.RowIndex != value)
+                // Inside an edit the grid keeps its cell; Bookmark still moves.
+                if (cell != null && !m_Grid.IsCurrentCellInEditMode && value >= 0 && value < m_Grid.RowCount && cell.RowIndex != value)
                 {
                     try
                     {
@@ -284,7 +295,7 @@ namespace C1.Win.C1TrueDBGrid
                     }
                     catch (InvalidOperationException)
                     {
-                        // The grid is inside an edit and keeps its cell; Bookmark still moves.
+                        // The grid refuses to leave its cell; Bookmark still moves.
                     }
                 }
             }
@@ -332,6 +343,12 @@ namespace C1.Win.C1TrueDBGrid
             return null;
         }
 
+        ValueItems TranslatedItems(int colIndex)
+        {
+            C1DataColumn col = Columns[m_Grid.Columns[colIndex].DataPropertyName];
+            return col != null && col.ValueItems.Translate ? col.ValueItems : null;
+        }
+
         internal void ApplyColumns()
         {
             foreach (C1DisplayColumn dc in Splits[0].DisplayColumns)
@@ -349,11 +366,25 @@ namespace C1.Win.C1TrueDBGrid
         {
             if (!m_blEditing) return;
             m_blEditing = false;
+            // A typed display text of translated value items is stored as its value; with
+            // Validate, any other text is refused and the old value stays.
+            DataGridViewCell cell = m_Grid[e.ColumnIndex, e.RowIndex];
+            ValueItems items = TranslatedItems(e.ColumnIndex);
+            ValueItem item = items == null ? null : items.Values.Find(v => Equals(v.DisplayValue, cell.Value));
+            if (item != null)
+            {
+                cell.Value = item.Value;
+            }
+            else if (items != null && items.Validate)
+            {
+                cell.Value = m_OldValue;
+                return;
+            }
             BeforeColUpdateEventArgs args = new BeforeColUpdateEventArgs(e.ColumnIndex, m_OldValue);
             if (BeforeColUpdate != null) BeforeColUpdate(this, args);
             if (args.Cancel)
             {
-                m_Grid[e.ColumnIndex, e.RowIndex].Value = m_OldValue;
+                cell.Value = m_OldValue;
             }
             else if (AfterColUpdate != null)
             {
