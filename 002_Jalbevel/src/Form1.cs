@@ -439,12 +439,10 @@ namespace Jalbevel
             {
                 if (DialogResult.OK == openFileDialog1.ShowDialog(this))
                 {
-                    using (System.IO.FileStream fs = System.IO.File.OpenRead(openFileDialog1.FileName))
-                    {
-                        MyDexSeg.Clear();
-                        MyDexSeg.Import(fs);
-                    }
-                    tbDexData.Text = System.IO.File.ReadAllText(openFileDialog1.FileName);
+                    string sText = System.IO.File.ReadAllText(openFileDialog1.FileName);
+                    MyDexSeg.Clear();
+                    MyDexSeg.Import(new StringBuilder(sText));
+                    tbDexData.Text = sText;
                     ShowPanel(panDexData);
                     HighLightBtn(c1CmdData);
                 }
