@@ -12,7 +12,7 @@ sealed class Pty : IDisposable
     [DllImport("libc", SetLastError = true)] static extern int posix_openpt(int flags);
     [DllImport("libc")] static extern int grantpt(int fd);
     [DllImport("libc")] static extern int unlockpt(int fd);
-    [DllImport("libc")] static extern IntPtr ptsname(int fd);
+    [DllImport("libc")] static extern int ptsname_r(int fd, byte[] buf, nint len);
     [DllImport("libc")] static extern int close(int fd);
     [DllImport("libc")] static extern nint read(int fd, byte[] buf, nint count);
     [DllImport("libc")] static extern nint write(int fd, byte[] buf, nint count);
@@ -29,7 +29,10 @@ sealed class Pty : IDisposable
         m_Fd = posix_openpt(0x102); // O_RDWR | O_NOCTTY
         grantpt(m_Fd);
         unlockpt(m_Fd);
-        SlavePath = Marshal.PtrToStringAnsi(ptsname(m_Fd));
+        // ptsname_r, not ptsname: the test classes open their terminals in parallel.
+        var name = new byte[64];
+        ptsname_r(m_Fd, name, name.Length);
+        SlavePath = Encoding.ASCII.GetString(name, 0, Array.IndexOf(name, (byte)0));
     }
 
     public void Write(string s) => Write(Encoding.Latin1.GetBytes(s));
