@@ -292,10 +292,10 @@ namespace Jalbevel
             try
             {
                 //this state only looks for ACK or NAK or BUSY
-                if (responseState == ResponseState.ACK)
+                if (responseState == ResponseState.ACK) while (sp.BytesToRead > 0)
                 {
-                    // ACK mode reads one byte per event, and any further bytes wait for the next
-                    // DataReceived. An unknown byte discards everything buffered.
+                    // ACK mode reads every status byte buffered. An unknown byte discards
+                    // everything buffered.
                     b = (byte)sp.ReadByte();
                     switch (b)
                     {
@@ -345,7 +345,8 @@ namespace Jalbevel
                         case RecordState.COUNT2:
                             recordInList.Add(b);
                             uirecordBytesRemaining |= (UInt16)(b<<8);
-                            recordState = RecordState.DATA;
+                            // A count of 1 is the checksum alone.
+                            recordState = (uirecordBytesRemaining == 1) ? RecordState.CHECKSUM : RecordState.DATA;
                             break;
                         case RecordState.DATA:
                             recordInList.Add(b);

@@ -160,7 +160,7 @@ namespace Jalbevel
 
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing)
+            if (disposing && myBootCom != null)
             {
                 myBootCom.UnRegisterListener(this);
                 // Sending after Dispose throws, because myBootCom is cleared here.

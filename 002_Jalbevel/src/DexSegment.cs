@@ -359,10 +359,8 @@ namespace Jalbevel {
     }
 
     protected string ID2Regexp(string strID) {
-      DexHint oSearch;
-      oSearch = default(DexHint);
-      oSearch.strID = strID;
-      int res = lsHints.BinarySearch(oSearch);
+      // The hints are sorted by pattern, not by ID, so they are searched one by one.
+      int res = lsHints.FindIndex(oHint => oHint.strID == strID);
       if (res >= 0) return lsHints[res].strRegExp;
       // With no matching hint, the pattern is the literal ID followed by '*'.
       return strID + "\\*";
@@ -438,6 +436,8 @@ namespace Jalbevel {
         m = Regex.Match(strSeg, @"(?<id>[0-9A-Z]+)\*");
         if (m.Success) {
           strID = m.Groups[1].Captures[0].Value;
+          // Such a line carries no index either: it is the next occurrence of its ID.
+          flgIndexFound = true;
         }
       }
 

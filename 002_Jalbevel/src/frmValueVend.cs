@@ -204,9 +204,9 @@ namespace Jalbevel
                     if (iProdCnt < 2)
                     {
                         iProdCnt++;
-                        // The count after incrementing picks the slot: the first tick fills
-                        // iProd1Sel and the second fills iProd2Sel.
-                        switch (iProdCnt)
+                        // The free slot is filled: iProd1Sel while it holds no product, else
+                        // iProd2Sel.
+                        switch ((iProd1Sel < 80) ? 2 : 1)
                         {
                             case 1:
                                 iProd1Sel = c1TDBGProdPair.Bookmark * 10 + (e.ColIndex - 3);

@@ -10,7 +10,7 @@ namespace Protocol.Tests;
 /// </summary>
 public class BootControlTests
 {
-    const string ACK = "\x06", NAK = "\x15";
+    const string ACK = "\x06", NAK = "\x15", BUSY = "\x11";
 
     sealed class Listener : IEventListener
     {
@@ -37,7 +37,7 @@ public class BootControlTests
     static readonly string[] Rows = { Record('1', 0, 1, 2, 3), Record('1', 4, 5), Record('2', 6, 7, 8), Record('3', 9) };
 
     /// <summary>Starts programming a disclaimer and four records, answers hello, returns the listener.</summary>
-    static Listener Start(Pty boot, string port, string file = null)
+    static Listener Start(Pty boot, string port, string file = null, string hello = null)
     {
         if (file == null)
         {
@@ -51,12 +51,12 @@ public class BootControlTests
         if (boot != null)
         {
             Assert.Equal(Record('H'), boot.Read(5));
-            boot.Write(Record('H', 0x12));
+            boot.Write(hello ?? Record('H', 0x12));
         }
         return listener;
     }
 
-    /// <summary>Acknowledges each record, then the reboot.</summary>
+    /// <summary>Acknowledges each record, then the reboot with BUSY and ACK in one write.</summary>
     static void AcknowledgeAll(Pty boot)
     {
         foreach (string row in Rows)
@@ -65,7 +65,7 @@ public class BootControlTests
             boot.Write(ACK);
         }
         Assert.Equal(Record('R'), boot.Read(5));
-        boot.Write(ACK);
+        boot.Write(BUSY + ACK);
     }
 
     [Fact]
@@ -89,6 +89,17 @@ public class BootControlTests
         var listener = Start(boot, boot.SlavePath);
         Assert.Equal(Rows[0], boot.Read(Rows[0].Length));
         boot.Write(NAK);
+        AcknowledgeAll(boot);
+
+        Assert.True(listener.Ended.Wait(5000));
+        Assert.Equal(608, listener.Ids.Last());
+    }
+
+    [Fact]
+    public void TakesAHelloReplyWithNoData()
+    {
+        using var boot = new Pty();
+        var listener = Start(boot, boot.SlavePath, hello: Record('H'));
         AcknowledgeAll(boot);
 
         Assert.True(listener.Ended.Wait(5000));

@@ -11,7 +11,7 @@ namespace Ui.Tests
     /// </summary>
     public class DexSegmentTests
     {
-        const string Audit = "DXS*VMC0000001*VA*V0/6*1\r\nST*001*0001\r\nID1*123456*AB12**1\r\nMA5*2*TEMP LOG*40\r\nSE*5*0001\r\n";
+        const string Audit = "DXS*VMC0000001*VA*V0/6*1\r\nST*001*0001\r\nID1*123456*AB12**1\r\nPA1*10*150\r\nPA1*11*175\r\nMA5*2*TEMP LOG*40\r\nSE*5*0001\r\n";
 
         static DexSegmentTests()
         {

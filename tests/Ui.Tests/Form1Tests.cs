@@ -97,11 +97,11 @@ namespace Ui.Tests
             });
         }
 
-        static void Tick(DataGridView grid, int row, int col)
+        static void Tick(DataGridView grid, int row, int col, bool value = true)
         {
             grid.CurrentCell = grid[col, row];
             grid.BeginEdit(false);
-            grid.CurrentCell.Value = true;
+            ((IDataGridViewEditingCell)grid.CurrentCell).EditingCellFormattedValue = value;
             grid.EndEdit();
         }
 
@@ -127,13 +127,16 @@ namespace Ui.Tests
                         Tick(products, 3, 5);
                         Tick(products, 6, 6);
                         third = (bool)products[6, 6].Value;
+                        // Unticking the first frees its slot for the next tick; the second stays.
+                        Tick(products, 0, 4, false);
+                        Tick(products, 6, 6);
                         Find<Button>(dialog, "btnApply").PerformClick();
                     };
                     timer.Start();
                     groups.GetType().GetMethod("OnDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(groups, new object[] { System.EventArgs.Empty });
                     timer.Dispose();
                     var row = form.MyData.GetVVData().Rows[2];
-                    Assert.Equal(new object[] { 1, 32 }, new[] { row["Prod1Idx"], row["Prod2Idx"] });
+                    Assert.Equal(new object[] { 63, 32 }, new[] { row["Prod1Idx"], row["Prod2Idx"] });
                     Assert.Equal(255, form.MyData.GetVVData().Rows[0]["Prod1Idx"]);
                 }
             });
