@@ -214,6 +214,9 @@ namespace PrileFen
                             sdPort.Close();
                         }
                         sdPort.Dispose();
+                        m_TmrA.Dispose();
+                        m_TmrB.Dispose();
+                        m_TmrO.Dispose();
                         this.m_blDisposed = true;
                     }
                 }
