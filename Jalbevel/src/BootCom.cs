@@ -174,7 +174,7 @@ namespace Jalbevel
             PublisherListenerEventArgs args = new PublisherListenerEventArgs();
             if (sp.IsOpen)
             {
-                args.EventID = 0x01; 
+                args.EventID = (int)PublisherListenerPrivateEvents.GeneralEvents.PortOpen;
                 args.EventFormattedData = sp.PortName;
                 NotifyListeners(args);
             }
@@ -299,16 +299,16 @@ namespace Jalbevel
                     b = (byte)sp.ReadByte();
                     switch (b)
                     {
-                        case 0x06: // ACK
-                            args.EventID = 201;
+                        case ConstantData.ControlCharacters.ACK:
+                            args.EventID = (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedChar_ACK;
                             NotifyListeners(args);
                             break;
-                        case 0x15: //NAK
-                            args.EventID = 202;
+                        case ConstantData.ControlCharacters.NAK:
+                            args.EventID = (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedChar_NAK;
                             NotifyListeners(args);
                             break;
-                        case 0x11: //BUSY
-                            args.EventID = 200;
+                        case ConstantData.ControlCharacters.DC1: // BUSY
+                            args.EventID = (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedChar_DC1;
                             NotifyListeners(args);
                             break;
                         default:
@@ -359,7 +359,7 @@ namespace Jalbevel
                             recordInList.Add(b);
                             if (bverifyCheckSum())
                             {
-                                args.EventID = 203;
+                                args.EventID = (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedRecordSuccess;
                                 // Listeners get this same list instance, which is cleared right
                                 // after they return. They must copy the bytes during the call.
                                 args.EventByteDataList = recordInList;
@@ -369,7 +369,7 @@ namespace Jalbevel
                             {
                                 // A failed checksum only drops the record. Listeners are not
                                 // called, and parsing restarts at '>'.
-                                args.EventID = 204;
+                                args.EventID = (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedRecordFailed;
                             }
                             recordInList.Clear();
                             recordState = RecordState.START;

@@ -68,7 +68,7 @@ namespace Jalbevel
                 myBootMessage = new BootMessage(myBootCom);
                 myBootMessage.RegisterListener(this);
                 myBootMessage.BuildRecordMessage((byte)ConstantData.RecordTypes.RECORD_HELLO, 0);
-                if (SendAndWait(null) != 403)
+                if (SendAndWait(null) != (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedRecordSuccess)
                 {
                     Notify(PublisherListenerPublicEvents.OnBootControlEventTypes.RecordCmdFail, null, 0);
                     Notify(PublisherListenerPublicEvents.OnBootControlEventTypes.ProgramDoneFail, null, 0);
@@ -87,8 +87,8 @@ namespace Jalbevel
                     {
                         iRtn = SendAndWait(record);
                     }
-                    while (iRtn == 402 && ++iTry < MaxTries);
-                    if (iRtn != 401)
+                    while (iRtn == (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_NAK && ++iTry < MaxTries);
+                    if (iRtn != (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_ACK)
                     {
                         Notify(PublisherListenerPublicEvents.OnBootControlEventTypes.ProgramDoneFail, null, 0);
                         return;
@@ -98,7 +98,7 @@ namespace Jalbevel
                 }
 
                 myBootMessage.BuildRecordMessage((byte)ConstantData.RecordTypes.RECORD_REBOOT, 0);
-                if (SendAndWait(null) == 401)
+                if (SendAndWait(null) == (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_ACK)
                 {
                     Notify(PublisherListenerPublicEvents.OnBootControlEventTypes.DexRebootSuccess, null, 0);
                     Notify(PublisherListenerPublicEvents.OnBootControlEventTypes.ProgramDonePass, null, 0);
@@ -133,7 +133,7 @@ namespace Jalbevel
             while (replyEvent.WaitOne(ReplyTimeOut) && !bStop)
             {
                 // 400 BUSY: the bootloader asks for more time.
-                if (iReply != 400)
+                if (iReply != (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_DC1)
                 {
                     return iReply;
                 }
@@ -204,11 +204,11 @@ namespace Jalbevel
         //IEventListener: BootCom's port event and BootMessage's replies
         public void OnNotification(IEventPublisher publisher, PublisherListenerEventArgs args)
         {
-            if (args.EventID == 0x01)
+            if (args.EventID == (int)PublisherListenerPrivateEvents.GeneralEvents.PortOpen)
             {
                 Notify(PublisherListenerPublicEvents.OnBootControlEventTypes.PortOpen, args.EventFormattedData, 0);
             }
-            else if (args.EventID >= 400 && args.EventID <= 404)
+            else if (args.EventID >= (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_DC1 && args.EventID <= (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedRecordFailed)
             {
                 iReply = args.EventID;
                 replyEvent.Set();

@@ -181,20 +181,20 @@ namespace Jalbevel
             PublisherListenerEventArgs p_args = new PublisherListenerEventArgs();
             switch(args.EventID)
             {
-                case 201: // ACK
-                    p_args.EventID = 401;
+                case (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedChar_ACK:
+                    p_args.EventID = (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_ACK;
                     NotifyListeners(p_args);
                     break;
-                case 200: // BUSY
-                    p_args.EventID = 400;
+                case (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedChar_DC1: // BUSY
+                    p_args.EventID = (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_DC1;
                     NotifyListeners(p_args);
                     break;
-                case 202: // NAK
-                    p_args.EventID = 402;
+                case (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedChar_NAK:
+                    p_args.EventID = (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedChar_NAK;
                     NotifyListeners(p_args);
                     break;
-                case 203: // record ok
-                    p_args.EventID = 403;
+                case (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedRecordSuccess:
+                    p_args.EventID = (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedRecordSuccess;
                     // Passes on BootCom's own list, which is emptied once this call returns.
                     // Listeners must copy it during the notification.
                     p_args.EventByteDataList = args.EventByteDataList;
@@ -203,8 +203,8 @@ namespace Jalbevel
                     // status reply.
                     myBootCom.ResetSerialComHost(false);
                     break;
-                case 204: // record error
-                    p_args.EventID = 404;
+                case (int)PublisherListenerPrivateEvents.OnBootComEventTypes.ReceivedRecordFailed:
+                    p_args.EventID = (int)PublisherListenerPrivateEvents.OnBootMessageEventTypes.ReceivedRecordFailed;
                     p_args.EventByteDataList = args.EventByteDataList;
                     NotifyListeners(p_args);
                     break;
