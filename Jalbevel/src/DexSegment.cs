@@ -403,7 +403,7 @@ namespace Jalbevel {
     /// rejects the line.
     /// </summary>
     protected bool Identify(string strSeg, out string strID, out int iIndex, out int iListIndex, out string strParentID) {
-      bool flgIndexFound = false;
+      bool flgCountIndex = false;
       strID = "";
       strParentID = "";
       iIndex = 0;
@@ -423,7 +423,7 @@ namespace Jalbevel {
           } else {
             // With no captured index, the line counts as the next occurrence, numbered by how many
             // segments with the same ID already exist.
-            flgIndexFound = true;
+            flgCountIndex = true;
           }
           strParentID = oHint.strParentID;
           break;
@@ -437,19 +437,19 @@ namespace Jalbevel {
         if (m.Success) {
           strID = m.Groups[1].Captures[0].Value;
           // Such a line carries no index either: it is the next occurrence of its ID.
-          flgIndexFound = true;
+          flgCountIndex = true;
         }
       }
 
       if (strID != "") {
         if (strParentID == "") {
-          if (flgIndexFound) iIndex = this.CountChild(strID);
+          if (flgCountIndex) iIndex = this.CountChild(strID);
           iListIndex = FindChild(strID, iIndex);
         } else {
           // A child line is always attached to the most recent segment with the parent ID. If
           // there is none, iListIndex stays -1.
           iListIndex = FindLastChild(strParentID);
-          if (flgIndexFound && iListIndex >= 0) iIndex = lsChildren[iListIndex].CountChild(strID);
+          if (flgCountIndex && iListIndex >= 0) iIndex = lsChildren[iListIndex].CountChild(strID);
         }
         return true;
       }
