@@ -56,21 +56,21 @@ namespace PrileFen
                 m_TmrA.Enabled = false;
                 m_TmrA.AutoReset = false;
                 // One-shot response timeout of 1200 ms.
-                m_TmrA.Interval = 1200;
+                m_TmrA.Interval = (uint)enuTimeOuts.TMR_A;
                 m_TmrA.Elapsed += new System.Timers.ElapsedEventHandler(tmrA_Elapsed);
 
                 m_TmrB = new System.Timers.Timer();
                 m_TmrB.Enabled = false;
                 m_TmrB.AutoReset = false;
                 // One-shot inter-character timeout of 250 ms.
-                m_TmrB.Interval = 250;
+                m_TmrB.Interval = (uint)enuTimeOuts.TMR_B;
                 m_TmrB.Elapsed += new System.Timers.ElapsedEventHandler(tmrB_Elapsed);
 
                 m_TmrO = new System.Timers.Timer();
                 m_TmrO.Enabled = false;
                 m_TmrO.AutoReset = false;
                 // One-shot session timeout of 10000 ms.
-                m_TmrO.Interval = 10000;
+                m_TmrO.Interval = (uint)enuTimeOuts.TMR_O;
                 m_TmrO.Elapsed += new System.Timers.ElapsedEventHandler(tmrO_Elapsed);
             }
             catch (System.SystemException) { }
@@ -143,7 +143,7 @@ namespace PrileFen
         public bool Open()
         {
             // False is returned when Open throws or the port still reports closed.
-            bool blOpen = false;;
+            bool blOpen = false;
             try
             {
                 if (!sdPort.IsOpen)
