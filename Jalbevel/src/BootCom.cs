@@ -186,10 +186,9 @@ namespace Jalbevel
         }
         public void WriteChar(char c)
         {
-            string single = c.ToString();
             try
             {
-                sp.Write(single);
+                sp.Write(c.ToString());
             }
             catch (InvalidOperationException)
             {

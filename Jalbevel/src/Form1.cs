@@ -815,7 +815,7 @@ namespace Jalbevel
                         chkKeyPad.Enabled = true;
                         cboFrozenType.Enabled = false;
                         // An index of -1 clears the frozen type selection for non-FFV models.
-                        cboFrozenType.SelectedIndex = (-1);
+                        cboFrozenType.SelectedIndex = -1;
                         chkEnableES.Enabled = true;
                         chkLitePwr.Enabled = true;
 

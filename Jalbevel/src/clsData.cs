@@ -455,8 +455,8 @@ namespace Jalbevel
 			{
 				// Products are laid out ten per row in eight rows, so index 23 reads row 2, column
 				// Col4; this must match FillBlockInfo and FillProdInfo.
-				Int32 iRowId = (Int32)(iProdIdx / 10);
-				Int32 iCol = (Int32)(iProdIdx % 10) + 1;
+				Int32 iRowId = iProdIdx / 10;
+				Int32 iCol = (iProdIdx % 10) + 1;
 
 				// Period 1 sets bit 1, period 2 bit 2, period 3 bit 4 and period 4 bit 8, so a
 				// product on in periods 1 and 3 packs to 5 before the exempt flag is added.
@@ -556,7 +556,7 @@ namespace Jalbevel
 						}
 						r["AlphaId"] = String.Format("{0}{1}", Convert.ToChar(i + 65), strNum);
 						r["ProdName"] = "";
-						r["Price"] = (float)655.00;
+						r["Price"] = 655.00f;
 						r["DelaySale"] = false;
 						r["DelayStop"] = 0.0f;
 						r["MtrLink"] = "255";

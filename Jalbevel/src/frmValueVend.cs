@@ -41,8 +41,8 @@ namespace Jalbevel
                 C1.Win.C1TrueDBGrid.C1DisplayColumn dc;
                 CaptionFont = new Font(c1TDBGProdPair.CaptionStyle.Font.Name, 18);
 
-                c1TDBGProdPair.CaptionHeight = (34);
-                c1TDBGProdPair.Splits[0].ColumnCaptionHeight = (34);
+                c1TDBGProdPair.CaptionHeight = 34;
+                c1TDBGProdPair.Splits[0].ColumnCaptionHeight = 34;
                 c1TDBGProdPair.CaptionStyle.Font = CaptionFont;
                 c1TDBGProdPair.CaptionStyle.BackColor = Color.SteelBlue;
                 c1TDBGProdPair.CaptionStyle.BackColor2 = Color.LightSkyBlue;
@@ -80,7 +80,7 @@ namespace Jalbevel
                     c1TDBGProdPair.Splits[0].DisplayColumns[i].AutoSize();
                     // The caption is the last character of the field name: blCol3 shows 3, and
                     // blCol10 shows 0.
-                    c1TDBGProdPair.Splits[0].DisplayColumns[i].DataColumn.Caption = c1TDBGProdPair.Splits[0].DisplayColumns[i].DataColumn.DataField.Substring(c1TDBGProdPair.Splits[0].DisplayColumns[i].DataColumn.DataField.Length - 1); ;
+                    c1TDBGProdPair.Splits[0].DisplayColumns[i].DataColumn.Caption = c1TDBGProdPair.Splits[0].DisplayColumns[i].DataColumn.DataField.Substring(c1TDBGProdPair.Splits[0].DisplayColumns[i].DataColumn.DataField.Length - 1);
                     c1TDBGProdPair.Splits[0].DisplayColumns[i].AllowSizing = false;
                 }
                 MyGp.AdjustGridDisplay(c1TDBGProdPair, frmOwner.chkKeyPad.Checked);

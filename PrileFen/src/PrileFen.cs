@@ -11,7 +11,6 @@ namespace PrileFen
 
         public DexInterfaceEvArgs(char[] NewData)
         {
-            m_RxData = new char[NewData.Length];
             // The caller's array is kept by reference, not copied, so later changes to NewData
             // show through Msg.
             m_RxData = NewData;
