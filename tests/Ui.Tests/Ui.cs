@@ -18,17 +18,23 @@ namespace Ui.Tests
         static Control StartUiThread()
         {
             Control host = null;
+            Exception error = null;
             var ready = new ManualResetEvent(false);
             var thread = new Thread(() =>
             {
-                host = new Control();
-                host.CreateControl();
+                try
+                {
+                    host = new Control();
+                    host.CreateControl();
+                }
+                catch (Exception e) { error = e; }
                 ready.Set();
-                Application.Run();
+                if (error == null) Application.Run();
             }) { IsBackground = true };
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             ready.WaitOne();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
             return host;
         }
 
